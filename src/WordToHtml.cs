@@ -81,7 +81,7 @@ namespace Word2Html
 
             if (args.Length > 0)
             {
-                Console.Out.WriteLine(args[0].ToString());
+                Console.Out.WriteLine(args[0]);
 
                 // if filenames given as commandline parameters
 
